@@ -12,12 +12,33 @@ if ! dpkg -s $PACKAGES >/dev/null 2>&1; then
 fi
 mkdir -p "$RUN"
 for pidfile in "$RUN"/*.pid; do
-  [ -f "$pidfile" ] && kill "$(cat "$pidfile")" 2>/dev/null || true
+  [ -f "$pidfile" ] || continue
+  pid=$(cat "$pidfile")
+  kill "$pid" 2>/dev/null || true
+  for i in $(seq 100); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
   rm -f "$pidfile"
 done
-sleep 1
 
 dotnet build src/WcfService1.csproj -c Release -nologo -v q
+dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q
+
+# MariaDB in its own data folder, with the schema loaded
+[ -d "$RUN/mariadb" ] || mariadb-install-db --datadir="$RUN/mariadb" --user=root >"$RUN/mariadb-install.log" 2>&1
+nohup mariadbd --no-defaults --datadir="$RUN/mariadb" --socket="$RUN/mariadb.sock" --port=3307 \
+  --bind-address=127.0.0.1 --user=root --pid-file="$RUN/mariadb.pid" >"$RUN/mariadb.log" 2>&1 &
+for i in $(seq 60); do mariadb-admin --socket="$RUN/mariadb.sock" ping >/dev/null 2>&1 && break; sleep 1; done
+mariadb --socket="$RUN/mariadb.sock" <<SQL
+CREATE DATABASE IF NOT EXISTS BACK_END;
+CREATE USER IF NOT EXISTS 'backend'@'127.0.0.1' IDENTIFIED BY 'backend';
+GRANT ALL ON BACK_END.* TO 'backend'@'127.0.0.1';
+SQL
+mariadb --socket="$RUN/mariadb.sock" BACK_END <db/schema.sql
+
+# the SQL Server stand-in, at the port Web.config's DATABASE_DB names
+SQL_PORT=$(grep -o 'Data Source=127.0.0.1,[0-9]*' src/Web.config | cut -d, -f2)
+nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll "$SQL_PORT" \
+  "Server=127.0.0.1;Port=3307;User ID=backend;Password=backend;Database=BACK_END" >"$RUN/sqlserver.log" 2>&1 &
+echo $! >"$RUN/sqlserver.pid"
 
 cat > "$RUN/nginx.conf" <<CONF
 user root;
