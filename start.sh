@@ -22,6 +22,17 @@ done
 dotnet build src/WcfService1.csproj -c Release -nologo -v q
 dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q
 
+# the mail stand-in, with a certificate for localhost that Mono trusts
+mkdir -p "$RUN/mail"
+if [ ! -f "$RUN/mail-cert.pem" ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+    -keyout "$RUN/mail-key.pem" -out "$RUN/mail-cert.pem" 2>/dev/null
+  cert-sync "$RUN/mail-cert.pem" >/dev/null
+fi
+nohup /usr/bin/python3 stubs/MailServer/mail_server.py "$RUN/mail-cert.pem" "$RUN/mail-key.pem" "$RUN/mail" \
+  >"$RUN/mail.log" 2>&1 &
+echo $! >"$RUN/mail.pid"
+
 # MariaDB in its own data folder, with the schema loaded
 [ -d "$RUN/mariadb" ] || mariadb-install-db --datadir="$RUN/mariadb" --user=root >"$RUN/mariadb-install.log" 2>&1
 nohup mariadbd --no-defaults --datadir="$RUN/mariadb" --socket="$RUN/mariadb.sock" --port=3307 \

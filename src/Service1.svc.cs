@@ -575,7 +575,7 @@ namespace WcfService1
                                             try
                                             {
                                                 MailMessage mm = new MailMessage();
-                                                SmtpClient smtp = new SmtpClient("smtp.gmail.com");
+                                                SmtpClient smtp = new SmtpClient(WebConfigurationManager.AppSettings["SMTP_HOST"]);
                                                 mm.From = new MailAddress("noreply@mailer.example");
                                                 mm.To.Add(dsLogin.Tables[1].Rows[0]["EMAIL"].ToString());
                                                 mm.Subject = "AEON Password";
