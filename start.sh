@@ -11,6 +11,7 @@ if ! dpkg -s $PACKAGES >/dev/null 2>&1; then
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $PACKAGES >/dev/null
 fi
 mkdir -p "$RUN"
+export MSBUILDDISABLENODEREUSE=1 DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
 for pidfile in "$RUN"/*.pid; do
   [ -f "$pidfile" ] || continue
   pid=$(cat "$pidfile")
@@ -19,8 +20,8 @@ for pidfile in "$RUN"/*.pid; do
   rm -f "$pidfile"
 done
 
-dotnet build src/WcfService1.csproj -c Release -nologo -v q
-dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q
+dotnet build src/WcfService1.csproj -c Release -nologo -v q --disable-build-servers
+dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q --disable-build-servers
 
 # the mail stand-in, with a certificate for localhost that Mono trusts
 mkdir -p "$RUN/mail"
@@ -77,8 +78,12 @@ env -u MONO_IOMAP nohup fastcgi-mono-server4 /applications=/:"$ROOT/src/" /socke
   >"$RUN/fastcgi.log" 2>&1 &
 echo $! >"$RUN/fastcgi.pid"
 nginx -c "$RUN/nginx.conf"
-for i in $(seq 60); do
-  curl -sf http://127.0.0.1:8080/Service1.svc/Get_STATE_Dropdown >/dev/null && break
+for i in $(seq 90); do
+  if curl -sf http://127.0.0.1:8080/Service1.svc/Get_STATE_Dropdown | grep -q '"CODE":"200"'; then
+    echo "service up at http://127.0.0.1:8080/Service1.svc/"
+    exit 0
+  fi
   sleep 1
 done
-echo "service up at http://127.0.0.1:8080/Service1.svc/"
+echo "the service did not come up; logs are in $RUN" >&2
+exit 1

@@ -41,7 +41,11 @@ static class Tds
                     else if (type == 0x10) Send(stream, LoginResponse());
                     else if (type == 0x03) Send(stream, Call(message, mariaDb));
                     else if (type == 0x06) Send(stream, Done(0xFD, 0x0020, 0));
-                    else Send(stream, Error("Only stored procedure calls are served here."));
+                    else
+                    {
+                        Console.Error.WriteLine("Message of type 0x" + type.ToString("X2") + " not served: " + Convert.ToHexString(message));
+                        Send(stream, Error("Only stored procedure calls are served here."));
+                    }
                 }
             }
             catch (EndOfStreamException) { }
