@@ -23,10 +23,11 @@ done
 dotnet build src/WcfService1.csproj -c Release -nologo -v q --disable-build-servers
 dotnet build stubs/SqlServer/SqlServer.csproj -c Release -nologo -v q --disable-build-servers
 
-# the mail stand-in, with a certificate for localhost that Mono trusts
+# the mail stand-in, with a certificate for localhost that Mono trusts (its own subject, so that Mono does not
+# check it against the certificate of an earlier checkout)
 mkdir -p "$RUN/mail"
 if [ ! -f "$RUN/mail-cert.pem" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=localhost -addext subjectAltName=DNS:localhost \
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/O=mail stand-in $(date +%s%N)/CN=localhost" -addext subjectAltName=DNS:localhost \
     -keyout "$RUN/mail-key.pem" -out "$RUN/mail-cert.pem" 2>/dev/null
   cert-sync "$RUN/mail-cert.pem" >/dev/null
 fi
