@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Xunit;
 using static ServiceTests.Service;
 
@@ -20,7 +21,7 @@ namespace ServiceTests
             Post("insert_city", new { STATE = state, CITY = "Kochi" });
             Post("insert_city", new { STATE = state, CITY = "Thrissur" });
 
-            System.Text.Json.JsonElement states = Get("Get_STATE_Dropdown");
+            JsonElement states = Get("Get_STATE_Dropdown");
             Assert.Equal(Success, states.Code());
             Assert.Single(states.GetProperty("data").EnumerateArray(),
                 option => option.GetProperty("id").GetString() == state && option.GetProperty("text").GetString() == state);
@@ -33,7 +34,7 @@ namespace ServiceTests
             Post("insert_city", new { STATE = state, CITY = "Kochi" });
             Post("insert_city", new { STATE = state, CITY = "Thrissur" });
 
-            System.Text.Json.JsonElement cities = Get("Get_CITY_Dropdown?state_id=" + state);
+            JsonElement cities = Get("Get_CITY_Dropdown?state_id=" + state);
             Assert.Equal("Data available", cities.Message());
             Assert.Equal(new[] { "Kochi", "Thrissur" }, cities.GetProperty("data").EnumerateArray().Select(city => city.GetProperty("text").GetString()));
             Assert.All(cities.GetProperty("data").EnumerateArray(), city => Assert.NotEmpty(city.GetProperty("id").GetString()));
@@ -42,10 +43,10 @@ namespace ServiceTests
         [Fact]
         public void Get_CITY_Dropdown_for_a_state_with_no_cities_has_no_data()
         {
-            System.Text.Json.JsonElement cities = Get("Get_CITY_Dropdown?state_id=" + Unique("Empty"));
+            JsonElement cities = Get("Get_CITY_Dropdown?state_id=" + Unique("Empty"));
             Assert.Equal(Success, cities.Code());
             Assert.Equal("Data not available", cities.Message());
-            Assert.Equal(System.Text.Json.JsonValueKind.Null, cities.GetProperty("data").ValueKind);
+            Assert.Equal(JsonValueKind.Null, cities.GetProperty("data").ValueKind);
         }
     }
 }

@@ -1,4 +1,5 @@
 using MySqlConnector;
+using System.Text.Json;
 using Xunit;
 using static ServiceTests.Service;
 
@@ -22,7 +23,7 @@ namespace ServiceTests
         public void Upload_Layout_Photo_saves_the_photo_and_stores_its_address()
         {
             long id = Convert.ToInt64(OnCustomer("INSERT INTO CUSTOMER (LAYOUT_IMG) VALUES (NULL) RETURNING CUSTOMER_DB_ID"));
-            System.Text.Json.JsonElement answer = Upload(id.ToString(), Photo);
+            JsonElement answer = Upload(id.ToString(), Photo);
             Assert.Equal(Success, answer.Code());
             Assert.Equal("file uploaded successfully.", answer.Message());
 
@@ -34,11 +35,11 @@ namespace ServiceTests
         public void Upload_Layout_Photo_refuses_what_it_cannot_store()
         {
             string escape = Unique("escape");
-            System.Text.Json.JsonElement outside = Upload("../" + escape, Photo);
+            JsonElement outside = Upload("../" + escape, Photo);
             Assert.Equal(Error, outside.Code());
             Assert.False(File.Exists(Path.Combine(Root, "src", escape + ".jpg")));
 
-            System.Text.Json.JsonElement unknown = Upload("999999999", Photo);
+            JsonElement unknown = Upload("999999999", Photo);
             Assert.Equal(Error, unknown.Code());
             Assert.Equal("file Failed to Updated.", unknown.Message());
         }

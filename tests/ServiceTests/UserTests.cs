@@ -1,3 +1,4 @@
+using System.Text.Json;
 using Xunit;
 using static ServiceTests.Service;
 
@@ -12,7 +13,7 @@ namespace ServiceTests
             Assert.Equal(user["NAME"], Get("Get_User?USER_ID=" + user["USER_ID"]).Field("NAME"));
 
             user["USERNAME"] = Unique("other");
-            System.Text.Json.JsonElement again = Post("Insert_User", user);
+            JsonElement again = Post("Insert_User", user);
             Assert.Equal(DataConflict, again.Code());
             Assert.Equal("User already in the system.", again.Message());
         }
@@ -21,7 +22,7 @@ namespace ServiceTests
         public void User_login_takes_the_mobile_and_password_and_refuses_a_wrong_password()
         {
             Dictionary<string, string> user = NewUser();
-            System.Text.Json.JsonElement login = Post("User_login", new { MOBILE = user["MOBILE"], PASSWORD = user["PASSWORD"] });
+            JsonElement login = Post("User_login", new { MOBILE = user["MOBILE"], PASSWORD = user["PASSWORD"] });
             Assert.Equal(Success, login.Code());
             Assert.Equal(user["EMAIL"], login.Field("EMAIL"));
             Assert.Equal("ACTIVE", login.Field("STATUS"));
@@ -38,7 +39,7 @@ namespace ServiceTests
             user["STATUS"] = "ACTIVE";
             Assert.Equal(Success, Post("Update_User", user).Code());
 
-            System.Text.Json.JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"]);
+            JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"]);
             Assert.Equal(user["NAME"], listed.Field("NAME"));
             Assert.Equal("3", listed.Field("ROLE_ID"));
         }
@@ -47,7 +48,7 @@ namespace ServiceTests
         public void Get_User_lists_the_user_by_id_and_status()
         {
             Dictionary<string, string> user = NewUser();
-            System.Text.Json.JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"] + "&STATUS=ACTIVE");
+            JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"] + "&STATUS=ACTIVE");
             Assert.Equal(Success, listed.Code());
             Assert.Equal(1, listed.GetProperty("data").GetArrayLength());
             Assert.Equal(user["USERNAME"], listed.Field("USERNAME"));
@@ -60,7 +61,7 @@ namespace ServiceTests
         {
             Dictionary<string, string> user = NewUser();
             Assert.Equal(Success, Get("Deleted_User?USER_ID=" + user["USER_ID"] + "&STATUS=INACTIVE&ACTION=DELETE").Code());
-            System.Text.Json.JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"]);
+            JsonElement listed = Get("Get_User?USER_ID=" + user["USER_ID"]);
             Assert.Equal("1", listed.Field("DELETED"));
             Assert.Equal("INACTIVE", listed.Field("STATUS"));
 
@@ -95,7 +96,7 @@ namespace ServiceTests
         [Fact]
         public void Forgot_Password_refuses_an_unknown_username()
         {
-            System.Text.Json.JsonElement answer = Post("Forgot_Password", new { USERNAME = Unique("nobody") });
+            JsonElement answer = Post("Forgot_Password", new { USERNAME = Unique("nobody") });
             Assert.Equal(DataConflict, answer.Code());
             Assert.Equal("In-valid user id !!", answer.Message());
         }
