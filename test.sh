@@ -3,4 +3,4 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 ./start.sh
-dotnet test tests/ServiceTests -nologo --disable-build-servers
+dotnet test tests/ServiceTests -nologo --disable-build-servers || { cat .run/sqlserver.log >&2; exit 1; }
