@@ -23,18 +23,22 @@ namespace WcfService1.Helper
                 buffer = ms.ToArray();
             }
 
-            // FileMode.Create truncates an existing file, and the writer is not in a using block,
-            // so a failed write leaves the handle open.
+            // FileMode.Create truncates an existing file; the finally block closes the writer and the
+            // input stream even when the write fails.
             FileStream writer = new FileStream(Create_img_path, FileMode.Create);
+            try
+            {
+                writer.Write(buffer, 0, buffer.Length);
+            }
+            finally
+            {
+                writer.Close();
 
-            writer.Write(buffer, 0, buffer.Length);
+                writer.Dispose();
 
-            writer.Close();
-
-            writer.Dispose();
-
-            // Closing the caller's stream here means it cannot be read again after the call.
-            stream.Close();
+                // Closing the caller's stream here means it cannot be read again after the call.
+                stream.Close();
+            }
         }
     }
 }
