@@ -42,7 +42,8 @@ namespace WcfService1
                         string basePath = Path.GetFullPath(path);
                         string targetPath = Path.GetFullPath(Path.Combine(basePath, CUSTOMER_DB_ID + extension));
                         if (!targetPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase)
-                            || !string.Equals(Path.GetDirectoryName(targetPath).TrimEnd('\\') + "\\", basePath, StringComparison.OrdinalIgnoreCase))
+                            || !string.Equals(Path.GetDirectoryName(targetPath).TrimEnd('\\') + "\\", basePath, StringComparison.OrdinalIgnoreCase)
+                            || Array.IndexOf(new[] { ".jpg", ".jpeg", ".png", ".gif", ".bmp" }, extension.ToLowerInvariant()) < 0) //only image files
                         {
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
                             response.MESSAGE = "file Failed to Updated.";
@@ -55,6 +56,14 @@ namespace WcfService1
                         File_Upload_Helper.SaveImage(parser.Files[0].Data, targetPath);
                     }
                 }
+            }
+            if (fileName == string.Empty) //If no image was saved
+            {
+                response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
+                response.MESSAGE = "file Failed to Updated.";
+                response_list.Add(response);
+                CUSTOMER_Model_lists.response = response_list;
+                return CUSTOMER_Model_lists;
             }
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ConnectionString;
             try
@@ -457,7 +466,6 @@ namespace WcfService1
                                 model_user1.NAME = DataSet.Tables[0].Rows[Customerloop]["NAME"].ToString();
                                 model_user1.EMAIL = DataSet.Tables[0].Rows[Customerloop]["EMAIL"].ToString();
                                 model_user1.MOBILE = DataSet.Tables[0].Rows[Customerloop]["MOBILE"].ToString();
-                                model_user1.PASSWORD = DataSet.Tables[0].Rows[Customerloop]["PASSWORD"].ToString();
                                 model_user1.USERNAME = DataSet.Tables[0].Rows[Customerloop]["USERNAME"].ToString();
                                 model_user1.ROLE_ID = DataSet.Tables[0].Rows[Customerloop]["ROLE_ID"].ToString();
                                 model_user1.STATUS = DataSet.Tables[0].Rows[Customerloop]["STATUS"].ToString();
@@ -574,27 +582,29 @@ namespace WcfService1
 
                                             try
                                             {
-                                                MailMessage mm = new MailMessage();
-                                                SmtpClient smtp = new SmtpClient(WebConfigurationManager.AppSettings["SMTP_HOST"]);
-                                                mm.From = new MailAddress("noreply@mailer.example");
-                                                mm.To.Add(dsLogin.Tables[1].Rows[0]["EMAIL"].ToString());
-                                                mm.Subject = "AEON Password";
-                                                mm.Body = "<p>Hello " + dsLogin.Tables[1].Rows[0]["F_NAME"].ToString() + " ,</p>" +
-                                                   "<p> Below your AEON :</p><p>Username : " + dsLogin.Tables[1].Rows[0]["PHONE"].ToString().ToString() + "</p>" +
-                                                    "<p>Password : " + dsLogin.Tables[1].Rows[0]["PASSWORD"].ToString().ToString() + "</p>" +
-                                                    "<p>This is a system generated e-mail and please do not reply. Add noreply@mailer.example to your white list / safe sender list. Else, your mailbox filter or ISP (Internet Service Provider) may stop you from receiving e-mails.</p>" +
-                                                    "<p>If you have not changed the password and you have received this e-mail, it may mean that somebody else has changed the password. Please contact noreply@mailer.example immediately.</p>" +
-                                                    "<p>&nbsp;</p>" +
-                                                    "<p><strong>Thank you,</strong></p>" +
-                                                    "<p>IT Team,</p>" +
-                                                    "<p><strong>AEON&nbsp;</strong></p>" +
-                                                    "<p>&nbsp;</p>" +
-                                                    "<p> This E-Notification was automatically generated.Please do not reply to this mail.</p>";
-                                                mm.IsBodyHtml = true;
-                                                smtp.Port = 587; //outgoing port for the mail.
-                                                smtp.Credentials = new System.Net.NetworkCredential("noreply@mailer.example", "<SMTP_PASSWORD>");
-                                                smtp.EnableSsl = true;
-                                                smtp.Send(mm);
+                                                using (MailMessage mm = new MailMessage())
+                                                using (SmtpClient smtp = new SmtpClient(WebConfigurationManager.AppSettings["SMTP_HOST"]))
+                                                {
+                                                    mm.From = new MailAddress("noreply@mailer.example");
+                                                    mm.To.Add(dsLogin.Tables[1].Rows[0]["EMAIL"].ToString());
+                                                    mm.Subject = "AEON Password";
+                                                    mm.Body = "<p>Hello " + dsLogin.Tables[1].Rows[0]["F_NAME"].ToString() + " ,</p>" +
+                                                       "<p> Below your AEON :</p><p>Username : " + dsLogin.Tables[1].Rows[0]["PHONE"].ToString().ToString() + "</p>" +
+                                                        "<p>Password : " + dsLogin.Tables[1].Rows[0]["PASSWORD"].ToString().ToString() + "</p>" +
+                                                        "<p>This is a system generated e-mail and please do not reply. Add noreply@mailer.example to your white list / safe sender list. Else, your mailbox filter or ISP (Internet Service Provider) may stop you from receiving e-mails.</p>" +
+                                                        "<p>If you have not changed the password and you have received this e-mail, it may mean that somebody else has changed the password. Please contact noreply@mailer.example immediately.</p>" +
+                                                        "<p>&nbsp;</p>" +
+                                                        "<p><strong>Thank you,</strong></p>" +
+                                                        "<p>IT Team,</p>" +
+                                                        "<p><strong>AEON&nbsp;</strong></p>" +
+                                                        "<p>&nbsp;</p>" +
+                                                        "<p> This E-Notification was automatically generated.Please do not reply to this mail.</p>";
+                                                    mm.IsBodyHtml = true;
+                                                    smtp.Port = 587; //outgoing port for the mail.
+                                                    smtp.Credentials = new System.Net.NetworkCredential(WebConfigurationManager.AppSettings["SMTP_USER"], WebConfigurationManager.AppSettings["SMTP_PASSWORD"]);
+                                                    smtp.EnableSsl = true;
+                                                    smtp.Send(mm);
+                                                }
                                                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
                                                 response.MESSAGE = "\"Password Send to your registered email.";
                                                 response_list.Add(response);
@@ -603,8 +613,8 @@ namespace WcfService1
                                             }
                                             catch(Exception e)
                                             {
-                                                response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
-                                                response.MESSAGE = "In-valid user id !!";
+                                                response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
+                                                response.MESSAGE = e.Message;
                                                 response_list.Add(response);
                                                 Customer_Model_Lists.data = User_Model_model;
                                                 Customer_Model_Lists.response = response_list;

@@ -16,11 +16,11 @@ namespace ServiceTests
 
         public static JsonElement Get(string operationAndQuery) => Read(Http.GetAsync(operationAndQuery).Result);
 
-        public static JsonElement Upload(string customerId, byte[] photo)
+        public static JsonElement Upload(string customerId, byte[] photo, string fileName = "layout.jpg")
         {
             MultipartFormDataContent form = new MultipartFormDataContent();
             form.Add(new StringContent(customerId), "CUSTOMER_ID");
-            form.Add(new ByteArrayContent(photo), "LAYOUT_PHOTO_PATH", "layout.jpg");
+            form.Add(new ByteArrayContent(photo), "LAYOUT_PHOTO_PATH", fileName);
             return Read(Http.PostAsync("Upload_Layout_Photo", form).Result);
         }
 

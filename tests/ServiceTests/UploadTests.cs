@@ -42,6 +42,10 @@ namespace ServiceTests
             JsonElement unknown = Upload("999999999", Photo);
             Assert.Equal(Error, unknown.Code());
             Assert.Equal("file Failed to Updated.", unknown.Message());
+
+            long id = Convert.ToInt64(OnCustomer("INSERT INTO CUSTOMER (LAYOUT_IMG) VALUES (NULL) RETURNING CUSTOMER_DB_ID"));
+            Assert.Equal(Error, Upload(id.ToString(), Photo, "layout.aspx").Code());
+            Assert.False(File.Exists(Path.Combine(PhotoFolder, id + ".aspx")));
         }
     }
 }

@@ -52,6 +52,7 @@ namespace ServiceTests
             Assert.Equal(Success, listed.Code());
             Assert.Equal(1, listed.GetProperty("data").GetArrayLength());
             Assert.Equal(user["USERNAME"], listed.Field("USERNAME"));
+            Assert.False(listed.GetProperty("data")[0].TryGetProperty("PASSWORD", out _));
 
             Assert.Equal(DataConflict, Get("Get_User?USER_ID=" + user["USER_ID"] + "&STATUS=INACTIVE").Code());
         }
