@@ -25,7 +25,6 @@ namespace WcfService1
             var parser = MultipartFormDataParser.Parse(stream);
             var CUSTOMER_DB_ID = parser.GetParameterValue("CUSTOMER_ID");
             string path = AppDomain.CurrentDomain.BaseDirectory + "LAYOUT_PHOTO\\";
-            string LAYOUT_PATHS = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ConnectionString;
             if (!File.Exists(path))  //If Directory is not exists
             {
                 Directory.CreateDirectory(path);  //make directory
@@ -362,7 +361,6 @@ namespace WcfService1
             List<Response> response_list = new List<Response>();
             User_Model_List Customer_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
-            User_Model model_user = new User_Model();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
 
@@ -436,7 +434,6 @@ namespace WcfService1
             List<Response> response_list = new List<Response>();
             User_Model_List Customer_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
-            User_Model model_user = new User_Model();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
 
@@ -565,7 +562,6 @@ namespace WcfService1
                     sqlCommand.Parameters.AddWithValue("@USERNAME", model.USERNAME);
                   
                     sqlConnection.Open();
-                    DataTable dataset = new DataTable();
                     try
                     {
                         using (SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlCommand))
