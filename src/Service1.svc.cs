@@ -359,7 +359,7 @@ namespace WcfService1
         public User_Model_List Deleted_User(string USER_ID, string STATUS, string ACTION)
         {
             List<Response> response_list = new List<Response>();
-            User_Model_List Customer_Model_Lists = new User_Model_List();
+            User_Model_List User_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
@@ -384,55 +384,55 @@ namespace WcfService1
                         sqlCommand.Parameters.AddWithValue("@STATUS", STATUS);
 
                         sqlConnection.Open();
-                        DataSet DataSet = new DataSet();
-                        using (SqlDataAdapter sql_adapter_ = new SqlDataAdapter(sqlCommand))
+                        DataSet dataset = new DataSet();
+                        using (SqlDataAdapter sql_adapter = new SqlDataAdapter(sqlCommand))
                         {
-                            sql_adapter_.Fill(DataSet);
+                            sql_adapter.Fill(dataset);
                         }
-                        if (DataSet.Tables[0].Rows[0]["data"].ToString() == "1")
+                        if (dataset.Tables[0].Rows[0]["data"].ToString() == "1")
                         {
 
-                            User_Model model_user1 = new User_Model();
-                            model_user1.USER_ID = USER_ID;
-                            model_user1.STATUS = STATUS;
-                            User_Model_model.Add(model_user1);
+                            User_Model model_user = new User_Model();
+                            model_user.USER_ID = USER_ID;
+                            model_user.STATUS = STATUS;
+                            User_Model_model.Add(model_user);
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
                             response.MESSAGE = "User " + STATUS + " successfully.";
                             response_list.Add(response);
-                            Customer_Model_Lists.data = User_Model_model;
-                            Customer_Model_Lists.response = response_list;
+                            User_Model_Lists.data = User_Model_model;
+                            User_Model_Lists.response = response_list;
                         }
                         else
                         { 
-                            User_Model model_user1 = new User_Model();
-                            model_user1.USER_ID = USER_ID;
-                            model_user1.STATUS = STATUS;
-                            User_Model_model.Add(model_user1);
+                            User_Model model_user = new User_Model();
+                            model_user.USER_ID = USER_ID;
+                            model_user.STATUS = STATUS;
+                            User_Model_model.Add(model_user);
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                             response.MESSAGE = "Data not available";
                             response_list.Add(response);
-                            Customer_Model_Lists.data = User_Model_model;
-                            Customer_Model_Lists.response = response_list;
+                            User_Model_Lists.data = User_Model_model;
+                            User_Model_Lists.response = response_list;
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Customer_Model_Lists.data = User_Model_model;
+                User_Model_Lists.data = User_Model_model;
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
                 response.MESSAGE = ex.StackTrace.ToString();
                 response_list.Add(response);
-                Customer_Model_Lists.response = response_list;
+                User_Model_Lists.response = response_list;
                
             }
-            return Customer_Model_Lists;
+            return User_Model_Lists;
         }
 
         public User_Model_List Get_User(string USER_ID, string STATUS)
         {
             List<Response> response_list = new List<Response>();
-            User_Model_List Customer_Model_Lists = new User_Model_List();
+            User_Model_List User_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
@@ -449,60 +449,60 @@ namespace WcfService1
                         sqlCommand.Parameters.AddWithValue("@USER_ID", USER_ID);
                         sqlCommand.Parameters.AddWithValue("@STATUS", STATUS);
                         sqlConnection.Open();
-                        DataSet DataSet = new DataSet();
+                        DataSet dataset = new DataSet();
                         using (SqlDataAdapter sql_adapter = new SqlDataAdapter(sqlCommand))
                         {
-                            sql_adapter.Fill(DataSet);
+                            sql_adapter.Fill(dataset);
                         }
-                        if (DataSet.Tables[0].Rows.Count > 0)
+                        if (dataset.Tables[0].Rows.Count > 0)
                         {
-                            for (int Customerloop = 0; Customerloop < DataSet.Tables[0].Rows.Count; Customerloop++)
+                            for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
                             {
-                                User_Model model_user1 = new User_Model();
-                                model_user1.USER_ID = DataSet.Tables[0].Rows[Customerloop]["USER_ID"].ToString();
-                                model_user1.NAME = DataSet.Tables[0].Rows[Customerloop]["NAME"].ToString();
-                                model_user1.EMAIL = DataSet.Tables[0].Rows[Customerloop]["EMAIL"].ToString();
-                                model_user1.MOBILE = DataSet.Tables[0].Rows[Customerloop]["MOBILE"].ToString();
-                                model_user1.USERNAME = DataSet.Tables[0].Rows[Customerloop]["USERNAME"].ToString();
-                                model_user1.ROLE_ID = DataSet.Tables[0].Rows[Customerloop]["ROLE_ID"].ToString();
-                                model_user1.STATUS = DataSet.Tables[0].Rows[Customerloop]["STATUS"].ToString();
-                                model_user1.DELETED = DataSet.Tables[0].Rows[Customerloop]["DELETED"].ToString();
-                                User_Model_model.Add(model_user1);
+                                User_Model model_user = new User_Model();
+                                model_user.USER_ID = dataset.Tables[0].Rows[i]["USER_ID"].ToString();
+                                model_user.NAME = dataset.Tables[0].Rows[i]["NAME"].ToString();
+                                model_user.EMAIL = dataset.Tables[0].Rows[i]["EMAIL"].ToString();
+                                model_user.MOBILE = dataset.Tables[0].Rows[i]["MOBILE"].ToString();
+                                model_user.USERNAME = dataset.Tables[0].Rows[i]["USERNAME"].ToString();
+                                model_user.ROLE_ID = dataset.Tables[0].Rows[i]["ROLE_ID"].ToString();
+                                model_user.STATUS = dataset.Tables[0].Rows[i]["STATUS"].ToString();
+                                model_user.DELETED = dataset.Tables[0].Rows[i]["DELETED"].ToString();
+                                User_Model_model.Add(model_user);
                             }
-                            Customer_Model_Lists.data = User_Model_model;
+                            User_Model_Lists.data = User_Model_model;
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
                             response.MESSAGE = "Data available";
                             response_list.Add(response);
-                            Customer_Model_Lists.response = response_list;
+                            User_Model_Lists.response = response_list;
 
                         }
                         else
                         {
-                            Customer_Model_Lists.data = User_Model_model;
+                            User_Model_Lists.data = User_Model_model;
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                             response.MESSAGE = "Data not available";
                             response_list.Add(response);
-                            Customer_Model_Lists.response = response_list;
+                            User_Model_Lists.response = response_list;
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                Customer_Model_Lists.data = User_Model_model;
+                User_Model_Lists.data = User_Model_model;
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
                 response.MESSAGE = ex.StackTrace.ToString();
                 response_list.Add(response);
-                Customer_Model_Lists.response = response_list;
+                User_Model_Lists.response = response_list;
 
             }
-            return Customer_Model_Lists;
+            return User_Model_Lists;
         }
 
         public User_Model_List Change_Password(User_Model model)
         {
             List<Response> response_list = new List<Response>();
-            User_Model_List Customer_Model_Lists = new User_Model_List();
+            User_Model_List User_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
@@ -528,26 +528,26 @@ namespace WcfService1
                         response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
                         response.MESSAGE = "Password updated successfully.";
                         response_list.Add(response);
-                        Customer_Model_Lists.data = User_Model_model;
-                        Customer_Model_Lists.response = response_list;
+                        User_Model_Lists.data = User_Model_model;
+                        User_Model_Lists.response = response_list;
                     }
                     else
                     {
                         response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                         response.MESSAGE = "Password incorrect !!";
                         response_list.Add(response);
-                        Customer_Model_Lists.data = User_Model_model;
-                        Customer_Model_Lists.response = response_list;
+                        User_Model_Lists.data = User_Model_model;
+                        User_Model_Lists.response = response_list;
                     }
                 }
             }
-            return Customer_Model_Lists;
+            return User_Model_Lists;
         }
 
         public User_Model_List Forgot_Password(User_Model model)
         {
             List<Response> response_list = new List<Response>();
-            User_Model_List Customer_Model_Lists = new User_Model_List();
+            User_Model_List User_Model_Lists = new User_Model_List();
             List<User_Model> User_Model_model = new List<User_Model>();
             Response response = new Response();
             string connectionString = ConfigurationManager.ConnectionStrings["DATABASE_DB"].ToString();
@@ -566,14 +566,14 @@ namespace WcfService1
                     {
                         using (SqlDataAdapter sqlAdapter = new SqlDataAdapter(sqlCommand))
                         {
-                            using (DataSet dsLogin = new DataSet())
+                            using (DataSet ds = new DataSet())
                             {
-                                sqlAdapter.Fill(dsLogin);
-                                if (dsLogin.Tables.Count > 0)
+                                sqlAdapter.Fill(ds);
+                                if (ds.Tables.Count > 0)
                                 {
-                                    if (dsLogin.Tables[0].Rows.Count > 0)
+                                    if (ds.Tables[0].Rows.Count > 0)
                                     {
-                                        if (dsLogin.Tables[0].Rows[0]["data"].ToString() == "1")
+                                        if (ds.Tables[0].Rows[0]["data"].ToString() == "1")
                                         {
 
                                             try
@@ -582,11 +582,11 @@ namespace WcfService1
                                                 using (SmtpClient smtp = new SmtpClient(WebConfigurationManager.AppSettings["SMTP_HOST"]))
                                                 {
                                                     mm.From = new MailAddress("noreply@mailer.example");
-                                                    mm.To.Add(dsLogin.Tables[1].Rows[0]["EMAIL"].ToString());
+                                                    mm.To.Add(ds.Tables[1].Rows[0]["EMAIL"].ToString());
                                                     mm.Subject = "AEON Password";
-                                                    mm.Body = "<p>Hello " + dsLogin.Tables[1].Rows[0]["F_NAME"].ToString() + " ,</p>" +
-                                                       "<p> Below your AEON :</p><p>Username : " + dsLogin.Tables[1].Rows[0]["PHONE"].ToString().ToString() + "</p>" +
-                                                        "<p>Password : " + dsLogin.Tables[1].Rows[0]["PASSWORD"].ToString().ToString() + "</p>" +
+                                                    mm.Body = "<p>Hello " + ds.Tables[1].Rows[0]["F_NAME"].ToString() + " ,</p>" +
+                                                       "<p> Below your AEON :</p><p>Username : " + ds.Tables[1].Rows[0]["PHONE"].ToString().ToString() + "</p>" +
+                                                        "<p>Password : " + ds.Tables[1].Rows[0]["PASSWORD"].ToString().ToString() + "</p>" +
                                                         "<p>This is a system generated e-mail and please do not reply. Add noreply@mailer.example to your white list / safe sender list. Else, your mailbox filter or ISP (Internet Service Provider) may stop you from receiving e-mails.</p>" +
                                                         "<p>If you have not changed the password and you have received this e-mail, it may mean that somebody else has changed the password. Please contact noreply@mailer.example immediately.</p>" +
                                                         "<p>&nbsp;</p>" +
@@ -604,16 +604,16 @@ namespace WcfService1
                                                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
                                                 response.MESSAGE = "\"Password Send to your registered email.";
                                                 response_list.Add(response);
-                                                Customer_Model_Lists.data = User_Model_model;
-                                                Customer_Model_Lists.response = response_list;
+                                                User_Model_Lists.data = User_Model_model;
+                                                User_Model_Lists.response = response_list;
                                             }
                                             catch(Exception e)
                                             {
                                                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
                                                 response.MESSAGE = e.Message;
                                                 response_list.Add(response);
-                                                Customer_Model_Lists.data = User_Model_model;
-                                                Customer_Model_Lists.response = response_list;
+                                                User_Model_Lists.data = User_Model_model;
+                                                User_Model_Lists.response = response_list;
                                             }
                                         }
                                         else
@@ -621,8 +621,8 @@ namespace WcfService1
                                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                                             response.MESSAGE = "In-valid user id !!";
                                             response_list.Add(response);
-                                            Customer_Model_Lists.data = User_Model_model;
-                                            Customer_Model_Lists.response = response_list;
+                                            User_Model_Lists.data = User_Model_model;
+                                            User_Model_Lists.response = response_list;
                                         }
                                     }
                                     else
@@ -630,8 +630,8 @@ namespace WcfService1
                                         response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                                         response.MESSAGE = "In-valid user id !!";
                                         response_list.Add(response);
-                                        Customer_Model_Lists.data = User_Model_model;
-                                        Customer_Model_Lists.response = response_list;
+                                        User_Model_Lists.data = User_Model_model;
+                                        User_Model_Lists.response = response_list;
                                     }
                                 }
                                 else
@@ -639,8 +639,8 @@ namespace WcfService1
                                     response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                                     response.MESSAGE = "Something Went Worng, Please Try again later.";
                                     response_list.Add(response);
-                                    Customer_Model_Lists.data = User_Model_model;
-                                    Customer_Model_Lists.response = response_list;
+                                    User_Model_Lists.data = User_Model_model;
+                                    User_Model_Lists.response = response_list;
                                 }
                             }
                         }
@@ -650,13 +650,13 @@ namespace WcfService1
                         response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["dataconflict"];
                         response.MESSAGE = "Something Went Worng, Please Try again later.";
                         response_list.Add(response);
-                        Customer_Model_Lists.data = User_Model_model;
-                        Customer_Model_Lists.response = response_list;
+                        User_Model_Lists.data = User_Model_model;
+                        User_Model_Lists.response = response_list;
                     }
                     
                 }
             }
-            return Customer_Model_Lists;
+            return User_Model_Lists;
         }
 
         #endregion
@@ -692,10 +692,10 @@ namespace WcfService1
                         {
                             for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
                             {
-                                Select2 Select2_ = new Select2();
-                                Select2_.id = dataset.Tables[0].Rows[i]["CITY_ID"].ToString();
-                                Select2_.text = dataset.Tables[0].Rows[i]["CITY"].ToString();
-                                Select2_model.Add(Select2_);
+                                Select2 select2 = new Select2();
+                                select2.id = dataset.Tables[0].Rows[i]["CITY_ID"].ToString();
+                                select2.text = dataset.Tables[0].Rows[i]["CITY"].ToString();
+                                Select2_model.Add(select2);
                                 Select2lists.data = Select2_model;
                             }
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
@@ -750,10 +750,10 @@ namespace WcfService1
                         {
                             for (int i = 0; i < dataset.Tables[0].Rows.Count; i++)
                             {
-                                Select2 Select2_ = new Select2();
-                                Select2_.id = dataset.Tables[0].Rows[i]["STATE"].ToString();
-                                Select2_.text = dataset.Tables[0].Rows[i]["STATE"].ToString();
-                                Select2_model.Add(Select2_);
+                                Select2 select2 = new Select2();
+                                select2.id = dataset.Tables[0].Rows[i]["STATE"].ToString();
+                                select2.text = dataset.Tables[0].Rows[i]["STATE"].ToString();
+                                Select2_model.Add(select2);
                                 Select2lists.data = Select2_model;
                             }
                             response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["success"];
