@@ -110,7 +110,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.StackTrace.ToString();
+                response.MESSAGE = ex.StackTrace;
                 response_list.Add(response);
                 CUSTOMER_Model_lists.response = response_list;
             }
@@ -186,7 +186,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.ToString() ?? "";
+                response.MESSAGE = ex.ToString();
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
             }
@@ -272,7 +272,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.ToString() ?? "";
+                response.MESSAGE = ex.ToString();
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
             }
@@ -349,7 +349,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.ToString() ?? "";
+                response.MESSAGE = ex.ToString();
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
             }
@@ -421,7 +421,7 @@ namespace WcfService1
             {
                 User_Model_Lists.data = User_Model_model;
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.StackTrace.ToString();
+                response.MESSAGE = ex.StackTrace;
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
                
@@ -491,7 +491,7 @@ namespace WcfService1
             {
                 User_Model_Lists.data = User_Model_model;
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.StackTrace.ToString();
+                response.MESSAGE = ex.StackTrace;
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
 
@@ -585,8 +585,8 @@ namespace WcfService1
                                                     mm.To.Add(ds.Tables[1].Rows[0]["EMAIL"].ToString());
                                                     mm.Subject = "AEON Password";
                                                     mm.Body = "<p>Hello " + ds.Tables[1].Rows[0]["F_NAME"].ToString() + " ,</p>" +
-                                                       "<p> Below your AEON :</p><p>Username : " + ds.Tables[1].Rows[0]["PHONE"].ToString().ToString() + "</p>" +
-                                                        "<p>Password : " + ds.Tables[1].Rows[0]["PASSWORD"].ToString().ToString() + "</p>" +
+                                                       "<p> Below your AEON :</p><p>Username : " + ds.Tables[1].Rows[0]["PHONE"].ToString() + "</p>" +
+                                                        "<p>Password : " + ds.Tables[1].Rows[0]["PASSWORD"].ToString() + "</p>" +
                                                         "<p>This is a system generated e-mail and please do not reply. Add noreply@mailer.example to your white list / safe sender list. Else, your mailbox filter or ISP (Internet Service Provider) may stop you from receiving e-mails.</p>" +
                                                         "<p>If you have not changed the password and you have received this e-mail, it may mean that somebody else has changed the password. Please contact noreply@mailer.example immediately.</p>" +
                                                         "<p>&nbsp;</p>" +
@@ -716,7 +716,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.StackTrace.ToString();
+                response.MESSAGE = ex.StackTrace;
                 response_list.Add(response);
                 Select2lists.response = response_list;
             }
@@ -774,7 +774,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.StackTrace.ToString();
+                response.MESSAGE = ex.StackTrace;
                 response_list.Add(response);
                 Select2lists.response = response_list;
             }
@@ -846,7 +846,7 @@ namespace WcfService1
             catch (Exception ex)
             {
                 response.CODE = System.Web.Configuration.WebConfigurationManager.AppSettings["error"];
-                response.MESSAGE = ex.ToString() ?? "";
+                response.MESSAGE = ex.ToString();
                 response_list.Add(response);
                 User_Model_Lists.response = response_list;
             }
