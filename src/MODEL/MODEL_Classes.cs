@@ -1,4 +1,3 @@
-using System.CodeDom;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;
